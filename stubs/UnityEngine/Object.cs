@@ -1,5 +1,7 @@
 // A plain stand-in of the Unity engine, written from its callers here: objects, components,
 // transforms and the messages that Unity sends to scripts by name.
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -52,10 +54,14 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public T AddComponent<T>() where T : Component, new()
+        public Component AddComponent(Type type)
         {
-            var part = new T { gameObject = this };
+            var part = (Component)Activator.CreateInstance(type);
+            part.gameObject = this;
             components.Add(part);
             return part;
         }
@@ -100,7 +106,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour { }
 
-    public class Transform : Component
+    /// <summary>As in Unity, enumerating a transform gives its children.</summary>
+    public class Transform : Component, IEnumerable
     {
         private Vector3 worldPosition;
         public Quaternion rotation;
@@ -126,5 +133,6 @@ namespace UnityEngine
         }
 
         public Transform Find(string childName) => children.Find(c => c.name == childName);
+        public IEnumerator GetEnumerator() => children.GetEnumerator();
     }
 }
