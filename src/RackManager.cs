@@ -26,14 +26,20 @@ public class RackManager : MonoBehaviour
 
     public void EnableRack()
     {
-        GetComponent<SpriteRenderer>().enabled = true;
+        foreach (SpriteRenderer sprite in GetComponentsInChildren<SpriteRenderer>())
+        {
+            sprite.enabled = true;
+        }
         GetComponent<Collider2D>().enabled = true;
         this.isActive = true;
     }
 
     public void DisableRack()
     {
-        GetComponent<SpriteRenderer>().enabled = false;
+        foreach (SpriteRenderer sprite in GetComponentsInChildren<SpriteRenderer>())
+        {
+            sprite.enabled = false;
+        }
         GetComponent<Collider2D>().enabled = false;
         this.isActive = false;
     }

@@ -91,6 +91,10 @@ namespace UnityEngine
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
+        /// <summary>As in Unity, this object's components of that type, then those of its active children.</summary>
+        public T[] GetComponentsInChildren<T>() => gameObject.GetComponents<T>()
+            .Concat(transform.children.Where(c => c.gameObject.activeInHierarchy).SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
+
         internal Component CopyTo(GameObject owner)
         {
             var copy = (Component)MemberwiseClone();
