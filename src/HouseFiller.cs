@@ -217,10 +217,10 @@ public class HouseFiller : MonoBehaviour
     /// </summary>
     public void DepositFoodAndWater()
     {
-        int num = inventory.GetNumWater();
-        int num2 = inventory.GetNumFood();
+        int numWater = inventory.GetNumWater();
+        int numFood = inventory.GetNumFood();
         // Fills crate one first, then crate two; bottles that do not fit stay in the inventory.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < numWater; i++)
         {
             // With crate one unbuilt nothing is stored, even if crate two is active; crates are
             // built in order, so this holds.
@@ -244,7 +244,7 @@ public class HouseFiller : MonoBehaviour
         }
 
         // Food goes to the racks the same way: rack one first, then rack two.
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < numFood; i++)
         {
             if (rackOneManager.GetIsActive())
             {
